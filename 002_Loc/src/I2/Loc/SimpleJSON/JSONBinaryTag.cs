@@ -1,0 +1,18 @@
+using System;
+
+namespace I2.Loc.SimpleJSON
+{
+    public enum JSONBinaryTag
+    {
+        /// <summary>
+        /// Numbering starts at 1, so a zero tag matches no member.
+        /// </summary>
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7,
+    }
+}
