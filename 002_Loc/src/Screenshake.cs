@@ -26,7 +26,7 @@ public class Screenshake : MonoBehaviour
     /// Moves obj to a new random offset within the strength radius every quarter-step, then eases
     /// it back to where it started.
     /// </summary>
-    public void StartShake(GameObject obj, float time, float strength,bool localSpace)
+    public void StartShake(GameObject obj, float time, float strength,bool localSpace = false)
     {
         StartCoroutine(DoShake(obj, time, strength,localSpace));
     }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class DebugEnabler
+{
+    public static void Initialize()
+    {
+        Debug.unityLogger.logEnabled = Debug.isDebugBuild;
+    }
+}

@@ -1,0 +1,6 @@
+public interface IInstanceParameters
+{
+    float GetFloat(string name, float defaultValue);
+    bool GetBool(string name, bool defaultValue);
+    int GetInt(string name, int defaultValue);
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LevelUIElement : MonoBehaviour
+{
+    public List<Achievement> achievements;
+    public GameObject Subtitle;
+    public int ID;
+}

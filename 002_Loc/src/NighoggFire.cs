@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NighoggFire : MonoBehaviour
+{
+    public void Explode()
+    {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerLightning : MonoBehaviour
+{
+    public bool UsingLightningNow;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerWeapon : MonoBehaviour
+{
+    public PlayerWeaponState State;
+}
