@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         GameConfig.isExist = false;
         GameConfig.IsFullVersion = false;
+        GameConfig.FakeFull = false;
         GameConfig.state = GameState.MainScreen;
         GameConfig.backActions.Clear();
         LevelManager.LevelData = null;
@@ -33,6 +34,7 @@ public abstract class GameTest : IDisposable
         HelBoss.BossAttack = new VoidEvent();
         Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Clear();
         Fabric.Crashlytics.Crashlytics.Logs.Clear();
+        Firebase.Messaging.FirebaseMessaging.SubscribedTopics.Clear();
     }
 
     public void Dispose()
