@@ -31,6 +31,10 @@ public abstract class GameTest : IDisposable
         PlayerScore.timeText = null;
         Runestone.ActiveRunestone = null;
         HelBoss.BossAttack = new VoidEvent();
+        NidhoggBoss.NidhoggTopAttack = new VoidEvent();
+        NidhoggBoss.NidhoggMiddleAttack = new VoidEvent();
+        NidhoggBoss.NidhoggBottomAttack = new VoidEvent();
+        Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
         Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Clear();
         Fabric.Crashlytics.Crashlytics.Logs.Clear();
     }
