@@ -37,6 +37,7 @@ public class BossCameraTests : GameTest
     {
         LevelScene s = LevelScene.Build();
         Engine.Run(0.5f);
+        s.LevelManager.FadeoutTime = 0.2f;
         s.Boss.SendMessage("OnTriggerEnter2D", s.Hammer.GetComponent<Collider2D>());
         Assert.Equal("GODDESS DOWN", AchievementManager.INSTANCE.GetAllCompletedAchievements().Single().NAME);
         Assert.True(PlayerScore.TimerPaused);

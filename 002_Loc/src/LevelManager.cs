@@ -135,7 +135,7 @@ public class LevelManager : Singleton<LevelManager>
 
         AchievementManager.INSTANCE.ResetTempCounters();
          if (FindObjectOfType<AchievementShower>().slomoCoroutine != null){
-        StopCoroutine(FindObjectOfType<AchievementShower>().slomoCoroutine);
+        FindObjectOfType<AchievementShower>().StopCoroutine(FindObjectOfType<AchievementShower>().slomoCoroutine);
         }
         Time.timeScale = 0f;
 

@@ -28,7 +28,6 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.unscaledDeltaTime = seconds;
-            Time.unscaledTime += seconds;
             Time.realtimeSinceStartup += seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
