@@ -50,7 +50,7 @@ public class LevelTests : GameTest
         Assert.All(lm.RuntimeObjects.Skip(1), o => Assert.Same(lm.RuntimeObjects[0].transform, o.transform.parent));
         Assert.All(Tile.Colliders[1], t => Assert.False(t.gameObject.activeSelf));
         Assert.Equal(2, Tile.Colliders[2].Count);
-        Assert.All(Tile.Colliders[2], t => Assert.Equal((true, 50, true, LayerMask.NameToLayer("NeutralDamageSources")),
+        Assert.All(Tile.Colliders[2], t => Assert.Equal((true, 50, true, 8),
             (t.GetComponent<Collider2D>().isTrigger, t.GetComponent<DamageSource>().Damage, t.GetComponent<DamageSource>().CausesExplosion, t.gameObject.layer)));
         Assert.Contains((new TileInfo(0, 7), 2, 4f, AnimType.Loop), Tile.Animated);
         Assert.Equal(("Forest Trail", "The Old Road", "1", 1), (lm.Title.text, lm.SubTitle.text, lm.LevelNr, lm.LevelID));

@@ -109,51 +109,30 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Reads the project's settings files the way the engine does: plain "key: value" lines.</summary>
+    /// <summary>Reads the project's settings files the way the engine does: plain "key: value" lines and "- item" lists.</summary>
     static class ProjectSettings
     {
-        internal static IEnumerable<string> Read(string file, string key)
+        static string[] Lines(string file)
         {
             for (DirectoryInfo dir = new DirectoryInfo(Directory.GetCurrentDirectory()); dir != null; dir = dir.Parent)
             {
                 string path = Path.Combine(dir.FullName, "ProjectSettings", file);
                 if (File.Exists(path))
                 {
-                    return File.ReadAllLines(path).Select(l => l.Trim()).Where(l => l.StartsWith(key))
-                        .Select(l => l.Substring(key.Length).Trim());
+                    return File.ReadAllLines(path).Select(l => l.Trim()).ToArray();
                 }
             }
-            return Enumerable.Empty<string>();
+            return new string[0];
+        }
+
+        internal static IEnumerable<string> Read(string file, string key)
+        {
+            return Lines(file).Where(l => l.StartsWith(key)).Select(l => l.Substring(key.Length).Trim());
         }
 
         internal static List<string> Section(string file, string header)
         {
-            List<string> items = new List<string>();
-            for (DirectoryInfo dir = new DirectoryInfo(Directory.GetCurrentDirectory()); dir != null; dir = dir.Parent)
-            {
-                string path = Path.Combine(dir.FullName, "ProjectSettings", file);
-                if (File.Exists(path))
-                {
-                    bool inside = false;
-                    foreach (string line in File.ReadAllLines(path))
-                    {
-                        if (line.Trim() == header)
-                        {
-                            inside = true;
-                        }
-                        else if (inside && line.TrimStart().StartsWith("-"))
-                        {
-                            items.Add(line.TrimStart().Substring(1).Trim());
-                        }
-                        else if (inside)
-                        {
-                            break;
-                        }
-                    }
-                    break;
-                }
-            }
-            return items;
+            return Lines(file).SkipWhile(l => l != header).Skip(1).TakeWhile(l => l.StartsWith("-")).Select(l => l.Substring(1).Trim()).ToList();
         }
     }
 
