@@ -45,8 +45,7 @@ namespace SpriteTile
         public static List<Transform>[] Colliders = new List<Transform>[0];
         public static bool CameraSet;
         public static readonly List<(TileInfo tile, int range, float speed, AnimType type)> Animated = new List<(TileInfo, int, float, AnimType)>();
-        static readonly List<(TileInfo info, Int2 position, GameObject tile)>[] noLayers = new List<(TileInfo, Int2, GameObject)>[0];
-        static List<(TileInfo info, Int2 position, GameObject tile)>[] layers = noLayers;
+        static List<(TileInfo info, Int2 position, GameObject tile)>[] layers = new List<(TileInfo, Int2, GameObject)>[0];
         static Int2 mapSize;
 
         public static void SetCamera()

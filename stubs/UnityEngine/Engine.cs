@@ -41,18 +41,12 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                foreach (Behaviour b in Running())
-                {
-                    Call(b, "FixedUpdate");
-                }
+                Send("FixedUpdate");
                 Resume(c => c.wait == Wait.FixedUpdate);
                 Time.deltaTime = frameDelta;
             }
             RunStarts();
-            foreach (Behaviour b in Running())
-            {
-                Call(b, "Update");
-            }
+            Send("Update");
             Resume(c => (c.wait == Wait.NextFrame && c.frame < Time.frameCount)
                 || (c.wait == Wait.Seconds && c.frame < Time.frameCount && Time.time >= c.until)
                 || (c.wait == Wait.Realtime && c.frame < Time.frameCount && Time.realtimeSinceStartup >= c.until));
@@ -146,15 +140,25 @@ namespace UnityEngine
             objects.Add(go);
         }
 
-        static List<Behaviour> Running()
+        static List<Behaviour> Behaviours()
         {
-            return SceneObjects().ToList().SelectMany(o => o.components.OfType<Behaviour>().ToList())
-                .Where(b => started.Contains(b)).ToList().Where(b => b.isActiveAndEnabled && !b.destroyed).ToList();
+            return SceneObjects().SelectMany(o => o.components.OfType<Behaviour>()).ToList();
+        }
+
+        static void Send(string message)
+        {
+            foreach (Behaviour b in Behaviours().Where(started.Contains))
+            {
+                if (b.isActiveAndEnabled)
+                {
+                    Call(b, message);
+                }
+            }
         }
 
         static void RunStarts()
         {
-            foreach (Behaviour b in SceneObjects().ToList().SelectMany(o => o.components.OfType<Behaviour>().ToList()).ToList())
+            foreach (Behaviour b in Behaviours())
             {
                 if (awake.Contains(b) && !started.Contains(b) && b.isActiveAndEnabled)
                 {
