@@ -206,6 +206,7 @@ public class CharacterTests : GameTest
             GameObject part = Engine.Prefab("Part", typeof(Rigidbody2D), typeof(BodyPart));
             part.transform.SetParent(prefab.transform, false);
             part.GetComponent<BodyPart>().Rigidbody = part.GetComponent<Rigidbody2D>();
+            part.GetComponent<Rigidbody2D>().mass = i + 1;
         }
         CharacterBodyParts parts = Object.Instantiate(prefab).GetComponent<CharacterBodyParts>();
         int hits = 0;
@@ -213,16 +214,16 @@ public class CharacterTests : GameTest
         Rigidbody2D[] b = parts.GetComponentsInChildren<Rigidbody2D>();
         Assert.Equal(1, b[0].velocity.x, 3);
         Assert.Equal(1.732f, b[0].velocity.y, 3);
-        Assert.Equal(new Vector2(0, 2), b[1].velocity);
-        Assert.Equal(-1, b[2].velocity.x, 3);
+        Assert.Equal(new Vector2(0, 1), b[1].velocity);
+        Assert.Equal(-1 / 3f, b[2].velocity.x, 3);
         Assert.Equal(1.3f, b[2].gravityScale);
         b[1].SendMessage("OnCollisionEnter2D", new Collision2D());
         Assert.Equal(1, hits);
         Engine.Run(1.9f);
-        Assert.Equal(2, b[1].velocity.y);
+        Assert.Equal(1, b[1].velocity.y);
         Engine.Run(0.2f);
         Assert.Equal(Vector2.zero, b[1].velocity);
-        Assert.Equal(-1, b[2].velocity.x, 3);
+        Assert.Equal(-1 / 3f, b[2].velocity.x, 3);
     }
 
     [Fact]

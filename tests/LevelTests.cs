@@ -188,13 +188,12 @@ public class LevelTests : GameTest
     {
         LevelScene s = LevelScene.Build();
         Engine.Frame();
-        AudioSource src = AudioController.Instance.Source;
         Player.HasDiedOnce = true;
         s.LevelManager.ExitToMenu();
         Engine.Frame();
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
-        Assert.Equal("Menu Song", src.clip.name);
-        Assert.True(src.isPlaying);
+        AudioSource src = AudioController.Instance.Source;
+        Assert.Equal(("Menu Song", true), (src.clip.name, src.isPlaying));
         Assert.Equal((1, false, true), (PlayerPrefs.GetInt("Forest Trail"), Player.HasDiedOnce, PlayerScore.TimerPaused));
         Assert.True(s.LevelRoot == null);
         Assert.True(AchievementManager.INSTANCE != null);
@@ -208,17 +207,18 @@ public class LevelTests : GameTest
         Level next = L(2);
         LevelSelectUI.LevelList.AddRange(new[] { s.Level, next });
         GameConfig.IsFullVersion = true;
-        AudioSource src = AudioController.Instance.Source;
+        Complete(s, 100, "00:30");
         s.LevelManager.ExitToMenu();
         Engine.Frame();
         Assert.Equal((2, 1), (SceneManager.GetActiveScene().buildIndex, LevelSelectUI.CurrentLevelId));
         Assert.Same(next, LevelManager.LevelData);
+        AudioSource src = AudioController.Instance.Source;
         Assert.False(src.isPlaying);
         s = LevelScene.Build();
         GameConfig.IsFullVersion = true;
-        Engine.Frame();
-        Assert.Equal("Frost Peak", s.LevelManager.Title.text);
-        src = AudioController.Instance.Source;
+        Engine.Run(2.5f);
+        Assert.Equal(("Frost Peak", "00:02"), (s.LevelManager.Title.text, PlayerScore.timeText));
+        Assert.Same(src, AudioController.Instance.Source);
         s.LevelManager.ExitToMenu();
         Engine.Frame();
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);

@@ -7,6 +7,19 @@ public class AudioController : Singleton<AudioController>
     public AudioClip MenuMusic;
     public List<AudioClip> Songs;
 
+    // The music plays on across scene loads, as GameConfig stays: the first controller is kept, a later scene's copy goes.
+    void Awake()
+    {
+        if (Instance != this)
+        {
+            Destroy(gameObject);
+        }
+        else
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+    }
+
     public static void PlayMenuMusic()
     {
         Instance.Source.clip = Instance.MenuMusic;

@@ -242,6 +242,7 @@ public class LevelManager : Singleton<LevelManager>
         Player.HowManyCheckpointsReached = 0;
         
         PlayerScore.TimerPaused = true;
+        Time.timeScale = 1;
         PlayerPrefs.SetInt(LevelData.LevelName, 1);
         AchievementManager.INSTANCE.RemoveCompletedAchievements();
         if(GameConfig.IsFullVersion)

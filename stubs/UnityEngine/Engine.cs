@@ -443,7 +443,9 @@ namespace UnityEngine
 
         static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
-            for (Type t = type; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            // The engine's own components (bodies, colliders, renderers) keep their fields too; the base classes hold none.
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component)
+                && t != typeof(ScriptableObject) && t != typeof(Object); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
