@@ -27,12 +27,6 @@ namespace Firebase.Analytics
             value = parameterValue.ToString(CultureInfo.InvariantCulture);
         }
 
-        public Parameter(string parameterName, double parameterValue)
-        {
-            name = parameterName;
-            value = parameterValue.ToString(CultureInfo.InvariantCulture);
-        }
-
         public override string ToString()
         {
             return name + "=" + value;

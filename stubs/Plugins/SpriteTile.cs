@@ -37,20 +37,18 @@ namespace SpriteTile
         }
     }
 
-    public enum AnimType { Loop, Reverse, PingPong }
+    public enum AnimType { Loop }
 
     public static class Tile
     {
         /// <summary>The tile objects of each layer of the loaded map.</summary>
         public static List<Transform>[] Colliders = new List<Transform>[0];
-        public static bool CameraSet;
         public static readonly List<(TileInfo tile, int range, float speed, AnimType type)> Animated = new List<(TileInfo, int, float, AnimType)>();
         static List<(TileInfo info, Int2 position, GameObject tile)>[] layers = new List<(TileInfo, Int2, GameObject)>[0];
         static Int2 mapSize;
 
         public static void SetCamera()
         {
-            CameraSet = true;
         }
 
         public static void LoadLevel(TextAsset level)

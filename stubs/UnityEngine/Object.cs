@@ -94,11 +94,6 @@ namespace UnityEngine
             });
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return Instantiate(original, parent, false);
-        }
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             return Engine.Clone(original, t =>
@@ -275,12 +270,6 @@ namespace UnityEngine
         {
             get { return gameObject.name; }
             set { gameObject.name = value; }
-        }
-
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public bool CompareTag(string other)

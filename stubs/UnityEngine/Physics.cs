@@ -29,7 +29,6 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
     }
 
     public class PlatformEffector2D : Behaviour
@@ -37,26 +36,13 @@ namespace UnityEngine
         public float surfaceArc = 180;
     }
 
-    public class Collision2D
-    {
-        public Collider2D collider;
-
-        public GameObject gameObject
-        {
-            get { return collider != null ? collider.gameObject : null; }
-        }
-    }
+    public class Collision2D { }
 
     public struct RaycastHit2D
     {
         public Vector2 point;
         public float distance;
         public Collider2D collider;
-
-        public Transform transform
-        {
-            get { return collider != null ? collider.transform : null; }
-        }
 
         public static implicit operator bool(RaycastHit2D hit)
         {
@@ -80,7 +66,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Vector2 center = (Vector2)box.transform.position + box.offset;
+                Vector2 center = (Vector2)box.transform.position;
                 Vector2 half = box.size / 2;
                 float near = 0;
                 float far = distance;

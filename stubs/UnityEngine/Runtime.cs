@@ -29,7 +29,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Escape, Space, Return, U, LeftArrow, RightArrow, UpArrow, DownArrow
+        Escape, U
     }
 
     public static class Input
@@ -197,8 +197,7 @@ namespace UnityEngine
                         {
                             string[] parts = line.Split('\t');
                             string value = Uri.UnescapeDataString(parts[2]);
-                            values[Uri.UnescapeDataString(parts[1])] = parts[0] == "i" ? int.Parse(value, CultureInfo.InvariantCulture)
-                                : parts[0] == "f" ? float.Parse(value, CultureInfo.InvariantCulture) : (object)value;
+                            values[Uri.UnescapeDataString(parts[1])] = parts[0] == "i" ? int.Parse(value, CultureInfo.InvariantCulture) : (object)value;
                         }
                     }
                 }
@@ -213,18 +212,12 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value; }
         public static void DeleteAll() { Values.Clear(); }
 
         public static int GetInt(string key, int defaultValue = 0)
         {
             return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         }
 
         public static string GetString(string key, string defaultValue = "")
@@ -234,7 +227,7 @@ namespace UnityEngine
 
         public static void Save()
         {
-            File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t"
+            File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "i" : "s") + "\t"
                 + Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
         }
     }
@@ -248,7 +241,7 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get; internal set; }
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     /// <summary>No scene files: loading destroys the scene's objects (bar DontDestroyOnLoad ones) at the
     /// end of the frame and raises sceneLoaded, where the host builds the new scene.</summary>
