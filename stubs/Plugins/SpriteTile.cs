@@ -1,5 +1,5 @@
 // A small replacement for the SpriteTile tile-map plug-in: reads a plain text map, makes a 1x1 collider
-// object for each tile and keeps the renderer calls (camera, tile animation) as state.
+// object for each tile and keeps the tile animations as state; the camera call does nothing.
 //
 // Map format: layers are blocks of rows separated by a blank line (the first block is layer 0); the
 // first row is the top of the map; cells are separated by spaces, a cell is "set.tile" (e.g. 0.3) or

@@ -141,11 +141,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public bool CompareTag(string other)
-        {
-            return tag == other;
-        }
-
         public bool activeSelf
         {
             get { return active; }
@@ -270,11 +265,6 @@ namespace UnityEngine
         {
             get { return gameObject.name; }
             set { gameObject.name = value; }
-        }
-
-        public bool CompareTag(string other)
-        {
-            return gameObject.CompareTag(other);
         }
 
         public T GetComponent<T>()

@@ -61,7 +61,7 @@ namespace UnityEngine
         /// <summary>The enabled camera tagged MainCamera.</summary>
         public static Camera main
         {
-            get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
+            get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera"); }
         }
 
         public Vector3 ViewportToWorldPoint(Vector3 position)
@@ -121,11 +121,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
-
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader.name;
         }
     }
