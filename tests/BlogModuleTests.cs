@@ -28,7 +28,7 @@ public class BlogModuleTests : GameTest
         Assert.Null(root.transform.FindChildRecursively("x"));
         Assert.Null(inner.transform.FindChildRecursively("X"));
 
-        root.transform.SetLayerRecursively(8);
+        root.transform.SetLayerRecursively(1 << 8);
         Assert.All(new[] { root, outer, inner }, o => Assert.Equal(8, o.layer));
 
         root.transform.position = new Vector3(5, 5, 0);

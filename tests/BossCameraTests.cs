@@ -67,6 +67,8 @@ public class BossCameraTests : GameTest
     public void HelAttackSpawnsGroundedMinionsAndHelIsInvulnerableUntilTheyDie()
     {
         LevelScene s = LevelScene.Build();
+        HelBoss destroyed = BuildHel();
+        UnityEngine.Object.Destroy(destroyed.gameObject);
         HelBoss hel = BuildHel(4, 19);
         UnityEngine.Random.InitState(1);
         ScriptableObject.CreateInstance<HelAttack>().OnStateEnter(hel.Anim, default, 0);
@@ -76,6 +78,7 @@ public class BossCameraTests : GameTest
         Assert.Equal(new Vector3(19, 1.02f), m[1].transform.position);
         Assert.Equal(new Vector3(4, 1.02f), m[2].transform.position);
         Assert.Equal(new[] { true, false, true }, m.Select(o => o.GetComponent<CharacterMovement>().isFacingRight));
+        Assert.Empty(destroyed.Minions);
         Engine.Frame();
         foreach (GameObject minion in m)
         {

@@ -73,6 +73,7 @@ public class CharacterTests : GameTest
         Scene();
         int died = 0;
         hp.CharacterDied.AddListener(() => died++);
+        Hit(s.Player, Source(5));
         Hit(s.Player, Source(500));
         Hit(s.Player, Source(500));
         Engine.Run(0.5f);
@@ -151,6 +152,9 @@ public class CharacterTests : GameTest
         Assert.Equal(80, hp.CurrentHP);
         Assert.True(hp.IsInvulnerable);
         Assert.Equal(0, body.velocity.x);
+        s.Player.GetComponent<PlayerLightning>().UsingLightningNow = false;
+        Engine.Run(0.1f);
+        Assert.Equal(4, body.velocity.x);
         Hit(s.Player, Source(101));
         Assert.True(hp.IsDead);
     }
@@ -177,6 +181,7 @@ public class CharacterTests : GameTest
     {
         Scene();
         CharacterMovement move = s.Enemy.GetComponent<CharacterMovement>();
+        LevelScene.Set(boarHP, "blockControlDuration", 0.2f);
         int took = 0;
         boarHP.CharacterTookDamage.AddListener(() => took++);
         GameObject shock = Source(5, "isDamageOverTime");

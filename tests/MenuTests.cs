@@ -223,7 +223,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void ScreenScriptsFadeInShowTheVersionHideAndKeepAwake()
+    public void ScreenScriptsFadeInShowTheVersionHideOnlyOnAndroidAndKeepAwake()
     {
         GameObject logo = LevelScene.Make("Logo", null, typeof(RectTransform), typeof(Image), typeof(startFaded));
         logo.GetComponent<Image>().canvasRenderer.SetAlpha(0);
@@ -239,7 +239,7 @@ public class MenuTests : GameTest
         Engine.Run(0.25f);
         Assert.InRange(logo.GetComponent<Image>().canvasRenderer.GetAlpha(), 0.3f, 0.7f);
         Assert.Equal(" v.1.0", version.GetComponent<Text>().text);
-        Assert.False(share.activeSelf);
+        Assert.True(share.activeSelf);
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
         Assert.Equal(100, Application.targetFrameRate);
         Assert.Contains("FPS: 100", Crashlytics.Logs);

@@ -20,7 +20,7 @@ namespace BlogModule
 
         public static void SetLayerRecursively(this Transform transform, LayerMask mask)
         {
-            transform.gameObject.layer = mask;
+            transform.gameObject.layer = (int)Mathf.Log(mask.value, 2);
             foreach (Transform t in transform)
             {
                 t.SetLayerRecursively(mask);

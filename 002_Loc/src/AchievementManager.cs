@@ -780,19 +780,19 @@ public class AchievementManager : MonoBehaviour
                 killedThisLevel = ++wolfsKilledThisLevel;
                 totalKilled = ++wolfsKilledTotal;
                 break;
-            // Boss kills are session-only counters. The total slot stays 0 and they are never
+            // Boss kills are session-only counters that also serve as the total; they are never
             // saved.
             case EnemyType.Type.Fenris:
-                killedThisLevel = ++FenrirsKilled;
+                killedThisLevel = totalKilled = ++FenrirsKilled;
                 break;
             case EnemyType.Type.Surt:
-                killedThisLevel = ++SurtsKilled;
+                killedThisLevel = totalKilled = ++SurtsKilled;
                 break;
             case EnemyType.Type.Nidhogg:
-                killedThisLevel = ++NidhoggsKilled;
+                killedThisLevel = totalKilled = ++NidhoggsKilled;
                 break;
             case EnemyType.Type.Hel:
-                killedThisLevel = ++HelsKilled;
+                killedThisLevel = totalKilled = ++HelsKilled;
                 break;
             // None returns before any check, but it has already been counted in KilledTotal and
             // killedTotalThisLevel above.

@@ -115,7 +115,7 @@ public class CharacterHP : CharacterBehaviour
                 enemyToggleCheck.isStationary = false;
             }
         }
-        else if (damageSource != null && damageSource.IsDamageOverTime)
+        else if (damageSource != null && damageSource.IsEnabled && damageSource.IsDamageOverTime && !IsDead)
         {
             // Contact with damage over time shocks the character for 1.75 s and plays the hit
             // feedback once on entry.
@@ -306,9 +306,13 @@ public class CharacterHP : CharacterBehaviour
 
             yield return new WaitForSeconds(blockControlDuration);
 
-            // Control is not handed back while lightning is active; power is null for characters
-            // without PlayerLightning, which then stay blocked.
-            if (power != null && !power.UsingLightningNow)
+            // Control is handed back once lightning is no longer in use, unless the character died
+            // meanwhile; power is null for characters without PlayerLightning.
+            while (power != null && power.UsingLightningNow)
+            {
+                yield return null;
+            }
+            if (!IsDead)
             {
                 Dispatcher.ControlBlockToggled.Invoke(false);
             }

@@ -31,6 +31,7 @@ public class CharacterJumpingAnimations : MonoBehaviour
     private void OnBecameVisible()
     {
         visible = true;
+        previousPosition = transform.position;
     }
 
     private void Update()

@@ -9,8 +9,7 @@ public class HelBoss : Boss
     public Vector3 LeftPos;
     public Vector3 RightPos;
     /// <summary>
-    /// Static and never cleared, so listeners from destroyed bosses remain subscribed across scene
-    /// loads.
+    /// Static, so each boss removes its listener when it is destroyed.
     /// </summary>
     public static VoidEvent BossAttack = new VoidEvent();
     public Camera cam;
@@ -117,6 +116,11 @@ public class HelBoss : Boss
         {
             MakeInVurnerable();
         }
+    }
+
+    public void OnDestroy()
+    {
+        BossAttack.RemoveListener(SpawnMinions);
     }
 
     // Update is called once per frame

@@ -4,6 +4,8 @@ public class HideOnAndroid : MonoBehaviour
 {
     void Start()
     {
+#if UNITY_ANDROID
         this.gameObject.SetActive(false);
+#endif
     }
 }

@@ -180,6 +180,7 @@ namespace UnityEngine
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Sin(float f) { return (float)Math.Sin(f); }
+        public static float Log(float f, float p) { return (float)Math.Log(f, p); }
         public static float Clamp01(float value) { return Clamp(value, 0, 1); }
 
         public static float Clamp(float value, float min, float max)
