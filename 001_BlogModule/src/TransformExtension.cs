@@ -53,7 +53,7 @@ namespace BlogModule
             // This sets the world position, while rotation and scale are set in local space.
             transform.position = Vector3.zero;
             transform.localRotation = Quaternion.identity;
-            transform.localScale = new Vector3(1, 1, 1);
+            transform.localScale = Vector3.one;
         }
     }
 }

@@ -5,5 +5,4 @@ using UnityEngine.Events;
 /// Marks a character as AI-controlled; the triggers only command objects carrying it.
 /// </summary>
 public class AIDispatcher : CharacterDispatcher {
-    public AIDispatcher() { }
 }

@@ -1107,7 +1107,7 @@ public class AchievementManager : MonoBehaviour
                         //lets see what kind of health this is about
                         if (enemy != EnemyType.Type.Boar)
                         {
-                            if ((int)achievementsInProgress[ach].boss == (int)enemy)
+                            if (achievementsInProgress[ach].boss == enemy)
                             {
                                 if (achievementsInProgress[ach].exactly)
                                 {
@@ -1544,7 +1544,6 @@ public class AchievementManager : MonoBehaviour
     /// </summary>
     public int GetCurrentValueOfPersistantAchievement(Achievement ach)
     {
-        int achieved = -1;
         if (ach.isLevelSpecific == true || ach.resetsOnLevelComplete == true)
         {
             //persistant achievements are not specific to one level and dont reset per level.
@@ -1655,7 +1654,7 @@ public class AchievementManager : MonoBehaviour
             default:
                 break;
         }
-        return achieved;
+        return -1;
     }
     /// <summary>
     /// Date achievements are only judged at the OnTitleScreen check time, one second after this

@@ -79,9 +79,9 @@ public class CameraFollow : MonoBehaviour
     {
         // Half the visible width for a camera whose orthographic half-height is 6.75; MaxX also
         // keeps one unit off the map's right edge.
-        float cameraDiagonalHalf = 6.75f * this.GetComponent<Camera>().aspect;
-        MaxX = mapSize - cameraDiagonalHalf - 1;
-        MinX = cameraDiagonalHalf;    
+        float cameraHalfWidth = 6.75f * this.GetComponent<Camera>().aspect;
+        MaxX = mapSize - cameraHalfWidth - 1;
+        MinX = cameraHalfWidth;    
     }
 
     void Update()

@@ -38,7 +38,7 @@ public class CharacterAttackAnimation : MonoBehaviour {
     {
         // Both root objects must carry CharacterHP, and the other root must be named exactly
         // Player.
-        if ((!gameObject.transform.root.gameObject.gameObject.GetComponent<CharacterHP>().IsDead) && (other.transform.root.gameObject.gameObject.name == "Player") &&
+        if ((!gameObject.transform.root.gameObject.GetComponent<CharacterHP>().IsDead) && (other.transform.root.gameObject.name == "Player") &&
             (!other.transform.root.gameObject.GetComponent<CharacterHP>().IsDead) && (!animator.GetBool(attackParameterKey)) )
         {
             // Attack stays set until a transition consumes it, so the GetBool check blocks

@@ -32,9 +32,9 @@ public class CharacterBodyParts : MonoBehaviour
     private void ApplyRandomForce(Rigidbody2D rigidBody2D, float angle)
     {
         // Starts from straight up, against gravity, before rotating by the fan angle.
-        Vector2 vector2 = -Physics2D.gravity.normalized;
-        vector2 = (Quaternion.AngleAxis(angle, transform.forward) * vector2);
-        rigidBody2D.AddForce(vector2 * force, ForceMode2D.Impulse);
+        Vector2 direction = -Physics2D.gravity.normalized;
+        direction = (Quaternion.AngleAxis(angle, transform.forward) * direction);
+        rigidBody2D.AddForce(direction * force, ForceMode2D.Impulse);
         rigidBody2D.gravityScale = 1.3f;
     }
 }

@@ -221,7 +221,7 @@ public class CharacterHP : CharacterBehaviour
                 {
                     new Firebase.Analytics.Parameter("Checkpoints_Reached", Player.HowManyCheckpointsReached),
                     new Firebase.Analytics.Parameter(Firebase.Analytics.FirebaseAnalytics.ParameterLocation, "x: " + transform.position.x + " y: " + transform.position.y),
-                    new Firebase.Analytics.Parameter(Firebase.Analytics.FirebaseAnalytics.ParameterLevel, (Singleton<LevelManager>.Instance as LevelManager).LevelID)
+                    new Firebase.Analytics.Parameter(Firebase.Analytics.FirebaseAnalytics.ParameterLevel, Singleton<LevelManager>.Instance.LevelID)
                 };
 
                 Firebase.Analytics.FirebaseAnalytics.LogEvent("Player_Died", playerDiedChkpInfo);

@@ -111,7 +111,7 @@ public class Letter : MonoBehaviour
         else
         {
             // Inside a layout group the parent places the letter, so only the local origin is set.
-            pos = new Vector3(0, 0);
+            pos = Vector3.zero;
         }
         
         rect.anchoredPosition = pos;
@@ -142,7 +142,7 @@ public class Letter : MonoBehaviour
     /// Like Activate but with an instant fade-in, and without resetting the sizing state or
     /// recomputing overSized.
     /// </summary>
-    public void JustChangeLetter (Sprite newLetter, int elementOrder, Vector3 positionStart, float distance,bool Dowobble, bool PartOfLayerGroup)
+    public void JustChangeLetter (Sprite newLetter, int elementOrder, Vector3 positionStart, float distance,bool doWobble, bool partOfLayoutGrid)
     {
         if (newLetter == null)
         {
@@ -151,21 +151,21 @@ public class Letter : MonoBehaviour
         img.CrossFadeAlpha(1, 0f, true);
         element = elementOrder;
         img.sprite = newLetter;
-        wobble = Dowobble;
-        if (!PartOfLayerGroup)
+        wobble = doWobble;
+        if (!partOfLayoutGrid)
         {
             img.SetNativeSize();
         }
         timer = element * 0.25f;
         correctSize = rect.sizeDelta;
-        if (!PartOfLayerGroup)
+        if (!partOfLayoutGrid)
         {
             pos = positionStart;
             pos += new Vector3((elementOrder) * distance, 0);
         }
         else
         {
-            pos = new Vector3(0, 0);
+            pos = Vector3.zero;
         }
 
         rect.anchoredPosition = pos;
