@@ -66,7 +66,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Vector2 center = (Vector2)box.transform.position;
+                Vector2 center = box.transform.position;
                 Vector2 half = box.size / 2;
                 float near = 0;
                 float far = distance;
